@@ -1,0 +1,7 @@
+namespace AppDomainDemo
+{
+  public interface IHello
+  {
+    void say();
+  }
+}
