@@ -19,9 +19,9 @@ namespace Tests
         const string testDir = "../../../Test";
         const string passedLog = "CodeToTest1.factorial(5) returned 120, expected 120: passed";
 
-        static string writeRequest(string tests)
+        // Written into the working directory, bin/Debug.
+        static string writeRequest(string path, string tests)
         {
-            string path = Path.GetTempFileName();
             File.WriteAllText(path, "<testRequest>" + tests + "</testRequest>");
             return path;
         }
@@ -66,7 +66,7 @@ namespace Tests
         [Fact]
         public void createTestsReadsTheRequestAndFailsForAMissingFile()
         {
-            string path = writeRequest(requestTest("Alpha", "Ann", "DriverA.dll", "CodeA.dll", "CodeB.dll") +
+            string path = writeRequest("twoTests.xml", requestTest("Alpha", "Ann", "DriverA.dll", "CodeA.dll", "CodeB.dll") +
                 requestTest("Beta", "Bob", "DriverB.dll", "CodeC.dll"));
             TestManager manager = new TestManager(path);
             Assert.True(manager.createTests());
@@ -92,7 +92,7 @@ namespace Tests
         [Fact]
         public void requestRunStoresALogPerTest()
         {
-            string path = writeRequest(requestTest("Run One", "Run Author1", "TestDriver1.dll", "CodeToTest1.dll") +
+            string path = writeRequest("runRequest.xml", requestTest("Run One", "Run Author1", "TestDriver1.dll", "CodeToTest1.dll") +
                 requestTest("Run Two", "Run Author2", "TestDriver1.dll", "CodeToTest1.dll") + "<test name=\"quit\" />");
             AppDomainManager.AppDomainManager manager = new AppDomainManager.AppDomainManager(path);
             try
