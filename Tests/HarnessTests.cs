@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void createTestsReadsTheRequestAndFailsForAMissingFile()
+        public void createTestsReadsTheRequestAndFailsForAMissingOrMalformedFile()
         {
             string path = writeRequest("twoTests.xml", requestTest("Alpha", "Ann", "DriverA.dll", "CodeA.dll", "CodeB.dll") +
                 requestTest("Beta", "Bob", "DriverB.dll", "CodeC.dll"));
@@ -76,6 +76,7 @@ namespace Tests
             Assert.Equal(new[] { "CodeA.dll", "CodeB.dll" }, manager.tests[0].testCode);
             Assert.Equal(new[] { "CodeC.dll" }, manager.tests[1].testCode);
             Assert.False(new TestManager(path + ".missing").createTests());
+            Assert.False(new TestManager(writeRequest("malformed.xml", "<test name=")).createTests());
         }
 
         [Fact]

@@ -28,14 +28,20 @@ namespace TestExecutive
                 // FileMode.Open throws if the file does not exist; the catch below prints only the
                 // message, so Main still goes on to the queue demonstration.
                 FileStream fs = new FileStream(xmlTestPath, FileMode.Open);
-                test.parse(fs);
-                List<Test> testList = new List<Test>();
-                testList = test.getTestList();
-                foreach (Test test_p in testList)
+                try
                 {
-                    test_p.show();
+                    test.parse(fs);
+                    List<Test> testList = new List<Test>();
+                    testList = test.getTestList();
+                    foreach (Test test_p in testList)
+                    {
+                        test_p.show();
+                    }
                 }
-                fs.Close();
+                finally
+                {
+                    fs.Close();
+                }
             }
             catch (Exception e)
             {

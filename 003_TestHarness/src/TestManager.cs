@@ -26,8 +26,8 @@ namespace TestHarness
         }
 
         /// <summary>
-        /// Returns true whenever the file exists, even when parsing throws; the error is printed
-        /// and tests keeps its earlier value.
+        /// Returns true when the file exists and parses; when parsing throws, the error is printed
+        /// and false is returned.
         /// </summary>
         public bool createTests()
         {
@@ -35,15 +35,16 @@ namespace TestHarness
             {
                 try
                 {
-                    System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
-
-                    xmltest.parse(fs);
-                    tests = xmltest.getTestList();
-
+                    using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open))
+                    {
+                        xmltest.parse(fs);
+                        tests = xmltest.getTestList();
+                    }
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine("File not found {0}", ex.ToString());
+                    return false;
                 }
 
                 return true;

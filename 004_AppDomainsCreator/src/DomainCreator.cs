@@ -56,13 +56,16 @@ namespace AppDomainsCreator
                 storeLog(log);
                 Console.WriteLine(" Test Result: {0}", result);
                 Console.WriteLine(" Log: {0}", log);
-                Console.WriteLine(" Unloading child app domain");
-                AppDomain.Unload(ad);
-                Console.Write("\n\n");
             }
             catch (Exception ex)
             {
                 Console.WriteLine(" Exception occured during executing test in child app domain. {0}", ex.Message);
+            }
+            finally
+            {
+                Console.WriteLine(" Unloading child app domain");
+                AppDomain.Unload(ad);
+                Console.Write("\n\n");
             }
         }
 
