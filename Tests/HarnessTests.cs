@@ -139,7 +139,7 @@ namespace Tests
         [Fact]
         public void readGivesBackTheFieldsOfTheSampleLog()
         {
-            LogManager.Log log = new LogManager.LogManager().read("../../../005_LogManager/TestLog.xml");
+            LogManager.Log log = new LogManager.LogManager().read("../../../LogManager/TestLog.xml");
             Assert.Equal("First Test", log.testName);
             Assert.Equal("Jane Doe", log.author);
             Assert.Equal("TestDriver1.dll", log.testDriver);
@@ -162,7 +162,7 @@ namespace Tests
         [Fact]
         public void helloSpeaksFromTheChildDomain()
         {
-            string output = runProgram("006_AppDomainDemo", "AppDomainDemo.exe");
+            string output = runProgram("AppDomainDemo", "AppDomainDemo.exe");
             Assert.Contains("Constructing hello in AppDomain ChildDomain", output);
             Assert.Contains("Speaking from AppDomain ChildDomain", output);
         }
@@ -170,7 +170,7 @@ namespace Tests
         [Fact]
         public void testExecutiveWantsARequestPath()
         {
-            Assert.Contains("Invalid command line argument", runProgram("001_TestExecutive", "TestExecutive.exe"));
+            Assert.Contains("Invalid command line argument", runProgram("TestExecutive", "TestExecutive.exe"));
         }
     }
 }
