@@ -19,7 +19,7 @@ namespace TestExecutive
         {
             try
             {
-                XmlTest test = new XmlTest();                
+                XmlTest xmlTest = new XmlTest();                
                 // configure this path by changing TestRequest path as needed 
                 string xmlTestPath = @"../../../Test/TestRequest.xml";
                 // Relative paths resolve against the process's current directory, not the
@@ -30,12 +30,11 @@ namespace TestExecutive
                 FileStream fs = new FileStream(xmlTestPath, FileMode.Open);
                 try
                 {
-                    test.parse(fs);
-                    List<Test> testList = new List<Test>();
-                    testList = test.getTestList();
-                    foreach (Test test_p in testList)
+                    xmlTest.parse(fs);
+                    List<Test> testList = xmlTest.getTestList();
+                    foreach (Test test in testList)
                     {
-                        test_p.show();
+                        test.show();
                     }
                 }
                 finally
@@ -67,8 +66,7 @@ namespace TestExecutive
                 return;
             }
 
-            // The @ before args is a verbatim identifier prefix and does not change the value.
-            AppDomainManager.AppDomainManager adm = new AppDomainManager.AppDomainManager(@args[0]);
+            AppDomainManager.AppDomainManager adm = new AppDomainManager.AppDomainManager(args[0]);
             Console.WriteLine(" Enqueing test requests serially in blocking queue");
             adm.getRequests();
 
