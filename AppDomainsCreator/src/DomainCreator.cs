@@ -36,21 +36,21 @@ namespace AppDomainsCreator
         }
         //executes the tests present in an assembly in the given child appdomain
         //and unloads the appdomain once the execution is complete
-        public void executeTest(AppDomain ad, String assemblyName, Type type)
+        public void executeTest(AppDomain ad, String assemblyFile, Type type)
         {
             try
             {
-                AssemblyName assemblName = AssemblyName.GetAssemblyName(assemblyName);
-                String fullName = assemblName.ToString();
+                AssemblyName assemblyName = AssemblyName.GetAssemblyName(assemblyFile);
+                String fullName = assemblyName.ToString();
                 // The assembly is found by its full name through the child domain's
                 // ApplicationBase. That is the working directory, which is where loadTest copies
                 // the files.
-                ObjectHandle obj = ad.CreateInstance(fullName, type.FullName);
+                ObjectHandle handle = ad.CreateInstance(fullName, type.FullName);
                 // Unwrap gives a proxy if the type derives from MarshalByRefObject; otherwise it
                 // returns a serialized copy that runs in this domain.
-                object obj1 = obj.Unwrap();
-                Console.WriteLine(" Creating object handle for {0}", obj1);
-                ITest test = (ITest)obj1;
+                object instance = handle.Unwrap();
+                Console.WriteLine(" Creating object handle for {0}", instance);
+                ITest test = (ITest)instance;
                 bool result = test.test();
                 string log = test.getLog();
                 storeLog(log);
@@ -71,13 +71,11 @@ namespace AppDomainsCreator
 
         public void readLogs(XMLHelp.Test test)
         {
-            FileManager.FileSearch fs = new FileManager.
-               FileSearch();
+            FileManager.FileSearch fs = new FileManager.FileSearch();
             string path = "../../../Test";
             // Files are first matched by author anywhere in the name, then filtered by test name
             // from their content.
-            String[] files = fs.FindFilesInDirectory(path, "*" + test.author +
-              "*");
+            String[] files = fs.FindFilesInDirectory(path, "*" + test.author + "*");
             //loop to display the logs of the searched files that match the test name.
             foreach (string f in files)
             {
