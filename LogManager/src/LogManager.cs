@@ -38,34 +38,32 @@ namespace LogManager
       string author = doc.Descendants("author").First().Value;
 
       var nodes = doc.Descendants("test").ToArray();
-      int count = nodes.Count();
 
-      Log g = new Log();
+      Log log = new Log();
       // Only the first test element is read; with no test elements the index throws, and a missing
       // name attribute or child element throws on Value.
-      g.testName = nodes[0].Attribute("name").Value;
-      g.testDriver = nodes[0].Element("testDriver").Value;
-      g.author = author;
-      g.message = nodes[0].Element("message").Value;
-      g.timestamp = nodes[0].Element("timestamp").Value;
+      log.testName = nodes[0].Attribute("name").Value;
+      log.testDriver = nodes[0].Element("testDriver").Value;
+      log.author = author;
+      log.message = nodes[0].Element("message").Value;
+      log.timestamp = nodes[0].Element("timestamp").Value;
 
-      return g;
+      return log;
     }
-    public void show(Log g)
+    public void show(Log log)
     {
-      Console.WriteLine(" Test Name: {0}", g.testName);
-      Console.WriteLine(" Author Name: {0}", g.author);
-      Console.WriteLine(" Test Driver: {0}", g.testDriver);
-      Console.WriteLine(" Timestamp: {0}", g.timestamp);
-      Console.WriteLine(" Message: {0}", g.message);
+      Console.WriteLine(" Test Name: {0}", log.testName);
+      Console.WriteLine(" Author Name: {0}", log.author);
+      Console.WriteLine(" Test Driver: {0}", log.testDriver);
+      Console.WriteLine(" Timestamp: {0}", log.timestamp);
+      Console.WriteLine(" Message: {0}", log.message);
     }
     static void Main(string[] args)
     {
       LogManager lm = new LogManager();
-      Log g = new Log();
       // The path is resolved two folders above the working directory.
-      g = lm.read("../../TestLog.xml");
-      lm.show(g);
+      Log log = lm.read("../../TestLog.xml");
+      lm.show(log);
     }
   }
 }
